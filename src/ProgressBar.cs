@@ -31,9 +31,7 @@ public class ProgressBar : MonoBehaviour
             // at 70% of its start width.
             float chang = Health * 100 / _health;
             float scale = StartScaleX / 100 * chang;
-            // The scale is negated, so a damaged bar is drawn mirrored compared with its starting
-            // scale.
-            ValueBar.localScale = new Vector3(-scale, ValueBar.localScale.y, ValueBar.localScale.z);
+            ValueBar.localScale = new Vector3(scale, ValueBar.localScale.y, ValueBar.localScale.z);
         }
         else
         {
