@@ -1,6 +1,7 @@
 // Stand-in of the Unity engine (not the engine): physics on sphere colliders. Raycast and OverlapSphere
-// see every active collider, triggers too, but those on the Ignore Raycast layer; each frame bodies move by their velocity and trigger pairs
-// get OnTriggerEnter, OnTriggerStay and OnTriggerExit on both objects.
+// see every active collider, triggers too, but not those on the Ignore Raycast layer; each frame bodies
+// move by their velocity and trigger pairs get OnTriggerEnter, OnTriggerStay and OnTriggerExit on both
+// objects.
 using System.Collections.Generic;
 using System.Linq;
 
