@@ -168,6 +168,8 @@ public class PlanesController : MonoBehaviour
     /// </summary>
     void Damage( int damage)
     {
+        // A unit already at zero is on its way out: a second hit in that frame changes nothing.
+        if (Health <= 0) return;
         Health -= damage;
         transform.Find("ProgressBar_Army").GetComponent<ProgressBar>().GetDamaged(damage);
         // Zero or below destroys the unit; the bar has already been updated above.

@@ -240,6 +240,8 @@ public class VehiclesController : MonoBehaviour
     }
     void Damage( int damage)
     {
+        // A unit already at zero is on its way out: a second hit in that frame changes nothing.
+        if (Health <= 0) return;
         Health -= damage;
         transform.Find("ProgressBar_Army").GetComponent<ProgressBar>().GetDamaged(damage);
         if (Health <= 0)

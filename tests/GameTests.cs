@@ -305,6 +305,22 @@ public class GameTests
     }
 
     [Fact]
+    public void AUnitHitAgainInTheFrameItDiesIsLostOnce()
+    {
+        scene.Manager.Start_Battle();
+        var units = new[] { Place("Tank_1", 0), Place("Plane_1", 1) };
+        EngineHost.Frame();
+        foreach (var unit in units)
+        {
+            unit.SendMessage("Damage", 10);
+            unit.SendMessage("Damage", 10);
+        }
+        EngineHost.Frame();
+        Assert.Equal(2, scene.Armies.Armies[0].Count);
+        Assert.Equal(0, scene.Armies.Armies[2].Count);
+    }
+
+    [Fact]
     public void ArmyManagerCountsUnitsInTheField()
     {
         Assert.True(ArmyManager.instance.CreateFighterInGamePlay("Plane_1"));
