@@ -48,7 +48,7 @@ public class Bullets : MonoBehaviour
         {
             if (Effect != null)
             {
-                Transform ede = Instantiate(Effect, transform.position, Quaternion.FromToRotation(Vector3.up, transform.up)); 
+                Instantiate(Effect, transform.position, Quaternion.FromToRotation(Vector3.up, transform.up));
             }
             // A range of zero means single-target damage; anything larger becomes an area
             // explosion.
@@ -79,7 +79,7 @@ public class Bullets : MonoBehaviour
         }
         if (Effect != null)
         {
-            Transform ede = Instantiate(Effect, transform.position, Quaternion.FromToRotation(Vector3.up, transform.up)); 
+            Instantiate(Effect, transform.position, Quaternion.FromToRotation(Vector3.up, transform.up));
         }
         Destroy(gameObject);
         // Every explosion hides the plane target marker.

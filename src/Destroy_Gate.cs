@@ -43,7 +43,7 @@ public class Destroy_Gate : MonoBehaviour
             {
                 if (Effect != null)
                 {
-                    Transform _Effect = Instantiate(Effect, transform.position, Quaternion.identity);
+                    Instantiate(Effect, transform.position, Quaternion.identity);
                 }
 
                 if (transform.tag == "Player")

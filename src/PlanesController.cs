@@ -153,12 +153,12 @@ public class PlanesController : MonoBehaviour
                 // is spawned.
                 if (PointerR != null && PointerL != null)
                 {
-                    Transform ShootEffect1 = Instantiate(Weapon.ShootEffect, PointerL.position, Weapon.fringPointer.rotation) as Transform;
-                    Transform ShootEffect2 = Instantiate(Weapon.ShootEffect, PointerR.position, Weapon.fringPointer.rotation) as Transform;
+                    Instantiate(Weapon.ShootEffect, PointerL.position, Weapon.fringPointer.rotation);
+                    Instantiate(Weapon.ShootEffect, PointerR.position, Weapon.fringPointer.rotation);
                 }
                 else
                 {
-                    Transform ShootEffect1 = Instantiate(Weapon.ShootEffect, Weapon.fringPointer.position, Weapon.fringPointer.rotation) as Transform;
+                    Instantiate(Weapon.ShootEffect, Weapon.fringPointer.position, Weapon.fringPointer.rotation);
                 }
             }
         }
@@ -175,7 +175,7 @@ public class PlanesController : MonoBehaviour
         // Zero or below destroys the unit; the bar has already been updated above.
         if (Health <= 0)
         {
-            Transform desraction = Instantiate( Resources.Load("Effects/TankDestroied", typeof(Transform)), transform.position, transform.rotation) as Transform;
+            Instantiate( Resources.Load("Effects/TankDestroied", typeof(Transform)), transform.position, transform.rotation);
             DecreaseArmyCount();
             Destroy(gameObject);
         }

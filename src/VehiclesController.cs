@@ -201,7 +201,7 @@ public class VehiclesController : MonoBehaviour
             BulletClon.GetComponent<Bullets>().DamageRange = Weapon.damageRange;
             if (Weapon.ShootEffect != null)
             {
-                Transform ShootEffect1 = Instantiate(Weapon.ShootEffect, Weapon.fringPointer.position, Weapon.fringPointer.rotation) as Transform;
+                Instantiate(Weapon.ShootEffect, Weapon.fringPointer.position, Weapon.fringPointer.rotation);
             }
         }
     }
@@ -246,7 +246,7 @@ public class VehiclesController : MonoBehaviour
         transform.Find("ProgressBar_Army").GetComponent<ProgressBar>().GetDamaged(damage);
         if (Health <= 0)
         {
-            Transform desraction = Instantiate( Resources.Load("Effects/TankDestroied", typeof(Transform)), transform.position, transform.rotation) as Transform;
+            Instantiate( Resources.Load("Effects/TankDestroied", typeof(Transform)), transform.position, transform.rotation);
             DecreaseArmyCount();
             Destroy(gameObject);
         }
