@@ -18,7 +18,7 @@ public class CreateSelected : MonoBehaviour
             {
                 // Exact Vector3 equality against the ground unit height 0.75; only cannons are
                 // blocked from stacking on an occupied tile.
-                if (PlayerContainer.GetChild(i).transform.position == Pos)
+                if (PlayerContainer.GetChild(i).position == Pos)
                 {
                     if (GPManager.instance.ChosedArmyName == "Cannon_1" || GPManager.instance.ChosedArmyName == "Cannon_2" || GPManager.instance.ChosedArmyName == "Cannon_3")
                     {
@@ -38,7 +38,7 @@ public class CreateSelected : MonoBehaviour
                     if (GPManager.instance.ChosedArmyName == "Plane_1" || GPManager.instance.ChosedArmyName == "Plane_2")
                     {
                         army_gameobject.position = new Vector3(army_gameobject.position.x, 5, army_gameobject.position.z);
-                        army_gameobject.Find("Attack").transform.tag = "Player";
+                        army_gameobject.Find("Attack").tag = "Player";
                     }
                     else
                     {

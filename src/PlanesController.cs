@@ -78,7 +78,7 @@ public class PlanesController : MonoBehaviour
                     // the target.
                     if (objectHit.name == "Attack")
                     {
-                        currentTarget = objectHit.transform.parent;
+                        currentTarget = objectHit.parent;
                     }
                     else
                     {

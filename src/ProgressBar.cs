@@ -12,7 +12,7 @@ public class ProgressBar : MonoBehaviour
     int _health;
     void Start()
     {
-        ValueBar = transform.Find("ValueBar").transform;
+        ValueBar = transform.Find("ValueBar");
         StartScaleX = ValueBar.localScale.x;
         StartPostionX = ValueBar.localPosition.x;
         _health = Health;
