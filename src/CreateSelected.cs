@@ -12,7 +12,7 @@ public class CreateSelected : MonoBehaviour
     {
         if (GPManager.StartBattle && !GPManager.LevelCompleted && !GPManager.LevelLost)
         {
-            bool _b = true;
+            bool CanPlace = true;
             Vector3 Pos = new Vector3(transform.position.x, 0.75f, transform.position.z);
             for (int i = 0; i < PlayerContainer.childCount; i++)
             {
@@ -22,12 +22,12 @@ public class CreateSelected : MonoBehaviour
                 {
                     if (GPManager.instance.ChosedArmyName == "Cannon_1" || GPManager.instance.ChosedArmyName == "Cannon_2" || GPManager.instance.ChosedArmyName == "Cannon_3")
                     {
-                        _b = false;
+                        CanPlace = false;
                     }
                 }
             }
             // Skips clicks that land on UI so pressing a button does not also place a unit.
-            if (_b && GPManager.instance.ChosedArmyName != string.Empty && !EventSystem.current.IsPointerOverGameObject())
+            if (CanPlace && GPManager.instance.ChosedArmyName != string.Empty && !EventSystem.current.IsPointerOverGameObject())
             {
                 // Spawning happens only when ArmyManager accepts the placement.
                 if (ArmyManager.instance.CreateFighterInGamePlay(GPManager.instance.ChosedArmyName))

@@ -49,7 +49,7 @@ public class PlanesController : MonoBehaviour
         // lost.
         if (!Stop && GPManager.StartBattle && !GPManager.LevelCompleted && !GPManager.LevelLost)
         {
-            TheCollisionObject();
+            CheckObjectHit();
           
             if (Drive)
             {
@@ -64,7 +64,7 @@ public class PlanesController : MonoBehaviour
         }
 
     }
-    void TheCollisionObject()
+    void CheckObjectHit()
     {
         if (objectHit != null)
         {

@@ -29,8 +29,8 @@ public class ProgressBar : MonoBehaviour
         {
             // Integer percentage: with 7 of 10 health left, 7 * 100 / 10 = 70, so the bar is drawn
             // at 70% of its start width.
-            float chang = Health * 100 / _health;
-            float scale = StartScaleX / 100 * chang;
+            float percent = Health * 100 / _health;
+            float scale = StartScaleX / 100 * percent;
             ValueBar.localScale = new Vector3(scale, ValueBar.localScale.y, ValueBar.localScale.z);
         }
         else

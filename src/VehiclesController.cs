@@ -213,15 +213,15 @@ public class VehiclesController : MonoBehaviour
     {
         if (Rockets.Count > 0)
         {
-            bool Check = true;
+            bool AllHidden = true;
             for (int j = 0; j < Rockets.Count; j++)
             {
                 if (Rockets[j].gameObject.activeSelf)
                 {
-                    Check = false;
+                    AllHidden = false;
                 }
             }
-            if (Check )
+            if (AllHidden )
             {
                 for (int j = 0; j < Rockets.Count; j++)
                 {
